@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+// Place the script in the Camera-Control group in the component menu
+[AddComponentMenu("Camera-Control/Smooth Follow C#")]
+
+public class SmoothFollow : MonoBehaviour
+{
+
+    // The target we are following
+    public Transform target;
+    // The distance in the x-z plane to the target
+    public float distance = 10.0f;
+    // the height we want the camera to be above the target
+    public float height = 5.0f;
+    /// <summary>
+    /// Higher damping closes more of the gap per frame: 2*deltaTime is about 3% per frame at 60
+    /// fps.
+    /// </summary>
+    public float heightDamping = 2.0f;
+    public float rotationDamping = 3.0f;
+
+    /// <summary>
+    /// LateUpdate runs after the target moved this frame, so the camera uses its final position.
+    /// </summary>
+    void LateUpdate()
+    {
+        // Early out if we don't have a target
+        if (!target)
+            return;
+
+        // Calculate the current rotation angles
+        float wantedRotationAngle = target.eulerAngles.y;
+        float wantedHeight = target.position.y + height;
+
+        float currentRotationAngle = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
+
+        // Damp the rotation around the y-axis
+        currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+
+        // Damp the height
+        currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+
+        // Convert the angle into a rotation
+        var currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
+
+        // Set the position of the camera on the x-z plane to:
+        // distance meters behind the target
+        transform.position = target.position;
+        // Only the y heading is used: the camera sits distance behind the target along its damped
+        // heading.
+        transform.position -= currentRotation * Vector3.forward * distance;
+
+        // Set the height of the camera
+        transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
+
+        // Always look at the target
+        transform.LookAt(target);
+    }
+}
