@@ -127,6 +127,8 @@ public class Motorcycle_Controller : MonoBehaviour
         {
             // In 2D this script moves the camera in Update; in 3D SmoothFollow does.
             cameraTarget = body.transform;
+            cameraGapX = Camera.main.transform.position.x - cameraTarget.position.x;
+            cameraGapY = Camera.main.transform.position.y - cameraTarget.position.y;
         }
         else
         {
@@ -134,8 +136,6 @@ public class Motorcycle_Controller : MonoBehaviour
 
         }
 
-        cameraGapX = Camera.main.transform.position.x - cameraTarget.position.x;
-        cameraGapY = Camera.main.transform.position.y - cameraTarget.position.y;
         //camera setting End!!!
 
         human = GameObject.Find("Vincent Ragdoll");
