@@ -40,6 +40,14 @@ public class CheckerFlagScriptNew : MonoBehaviour
 		}
 	}
 
+	private void OnTriggerEnter(Collider other)
+	{
+		if (((Component)other).gameObject.tag == "player")
+		{
+			GameObject.FindGameObjectWithTag("bikebody").GetComponent<Motorcycle_Controller>().successStage();
+		}
+	}
+
 	private void OnCollisionEnter2D(Collision2D other)
 	{
 		if (other.gameObject.tag == "player")

@@ -74,6 +74,15 @@ public class RiderFallNew : MonoBehaviour
 		}
 	}
 
+	private void OnCollisionEnter(Collision other)
+	{
+		// The 3D bike runs its own crash once this flag is set.
+		if (other.gameObject.tag == "ground" || other.gameObject.tag == "box" || other.gameObject.tag == "loop")
+		{
+			Motorcycle_Controller.crash = true;
+		}
+	}
+
 	/// <summary>
 	/// Disables joints linking this object to the bike, pider or player, keeping the pider-to-bike
 	/// and player-to-player links.
