@@ -53,7 +53,7 @@ namespace DG.Tweening
 		public static Tween DOOrthoSize(this Camera target, float endValue, float duration) => DOTweenComponent.Add(target, duration, delegate
 		{
 			float start = target.orthographicSize;
-			return t => target.orthographicSize = Blend(start, endValue, t);
+			return t => target.orthographicSize = Mathf.Lerp(start, endValue, t);
 		});
 
 		public static Tween DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) => DOTweenComponent.Add(target, duration, delegate
@@ -61,7 +61,7 @@ namespace DG.Tweening
 			float start = target.position.x;
 			return delegate(float t)
 			{
-				float x = Blend(start, endValue, t);
+				float x = Mathf.Lerp(start, endValue, t);
 				target.position = new Vector3(snapping ? Mathf.RoundToInt(x) : x, target.position.y, target.position.z);
 			};
 		});
@@ -71,11 +71,6 @@ namespace DG.Tweening
 			Vector3 start = target.eulerAngles;
 			return t => target.rotation = Quaternion.Euler(Mathf.LerpAngle(start.x, endValue.x, t), Mathf.LerpAngle(start.y, endValue.y, t), Mathf.LerpAngle(start.z, endValue.z, t));
 		});
-
-		/// <summary>
-		/// Lands exactly on b at t = 1.
-		/// </summary>
-		private static float Blend(float a, float b, float t) => a * (1f - t) + b * t;
 	}
 
 	internal class DOTweenComponent : MonoBehaviour

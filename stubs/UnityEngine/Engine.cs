@@ -56,7 +56,6 @@ namespace UnityEngine
 	public enum ScreenOrientation
 	{
 		Portrait = 1,
-		PortraitUpsideDown = 2,
 		LandscapeLeft = 3,
 		LandscapeRight = 4
 	}

@@ -208,7 +208,10 @@ namespace UnityEngine
 
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		/// <summary>
+		/// Clamped to the ends, landing exactly on b at t = 1.
+		/// </summary>
+		public static float Lerp(float a, float b, float t) => a * (1f - Clamp01(t)) + b * Clamp01(t);
 
 		public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
 
