@@ -12,7 +12,7 @@ public static class Level
 
 	public static void Build()
 	{
-		Make("Ground", new Vector3(50f, -1f, 0f), "ground").AddComponent<BoxCollider>().size = new Vector3(200f, 2f, 10f);
+		Course();
 		Motorcycle_Controller bike = Make("Motorcycle", new Vector3(0.75f, 1f, 0f), "bikebody", 8).AddComponent<Motorcycle_Controller>();
 		bike.is2D = true;
 		bike.body = Body(bike.gameObject, new Vector3(2f, 0.6f, 1f));
@@ -32,6 +32,14 @@ public static class Level
 		bike.hips = Make("Hips", new Vector3(0.5f, 1.5f, 0f), "player", 9).AddComponent<ConfigurableJoint>();
 		bike.leanBackwardTargetPosition = new Vector3(-0.4f, -0.1f, 0f);
 		bike.leanForwardTargetPosition = new Vector3(0.4f, -0.1f, 0f);
+	}
+
+	/// <summary>
+	/// All but the bike: the ground, the flag, the controllers with their UI and the main camera.
+	/// </summary>
+	public static void Course()
+	{
+		Make("Ground", new Vector3(50f, -1f, 0f), "ground").AddComponent<BoxCollider>().size = new Vector3(200f, 2f, 10f);
 		GameObject flag = Make("Flag", new Vector3(100f, 1f, 0f), "flag");
 		flag.AddComponent<CheckerFlagScriptNew>();
 		flag.AddComponent<AudioSource>();
