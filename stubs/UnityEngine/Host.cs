@@ -123,7 +123,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frames++;
-			foreach (Component component in objects.Where(o => o.active).SelectMany(o => o.components).ToList())
+			foreach (Component component in Live())
 			{
 				if (!component.awake && component.gameObject.active)
 				{
@@ -137,7 +137,7 @@ namespace UnityEngine
 			}
 			Each("Start", m => m.awake && !m.started, m => m.started = true);
 			Each("FixedUpdate", m => m.started);
-			foreach (Component component in objects.Where(o => o.active).SelectMany(o => o.components).ToList())
+			foreach (Component component in Live())
 			{
 				(component as Rigidbody)?.Step(Time.fixedDeltaTime);
 				(component as Rigidbody2D)?.Step(Time.fixedDeltaTime);
@@ -176,9 +176,14 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// The components of the scene's active objects, as they stand now.
+		/// </summary>
+		private static List<Component> Live() => objects.Where(o => o.active).SelectMany(o => o.components).ToList();
+
 		private static void Each(string message, Func<MonoBehaviour, bool> when, Action<MonoBehaviour> before = null)
 		{
-			foreach (MonoBehaviour behaviour in objects.Where(o => o.active).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
+			foreach (MonoBehaviour behaviour in Live().OfType<MonoBehaviour>())
 			{
 				if (behaviour && behaviour.enabled && behaviour.gameObject.active && when(behaviour))
 				{
