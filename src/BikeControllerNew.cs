@@ -377,6 +377,8 @@ public class BikeControllerNew : MonoBehaviour
 		if (((Component)backTire).GetComponent<Rigidbody2D>().velocity.magnitude <= 10f)
 		{
 			((Component)this).GetComponent<AudioSource>().Stop();
+			freeSpinSoundIsPlaying = false;
+			ridingSoundIsPlaying = false;
 			return;
 		}
 		// The playing flags keep the same clip from restarting on every 0.2-second tick.

@@ -131,6 +131,9 @@ public class Bike2DTests
 		Tire.velocity = new Vector2(10f, 0f);
 		Host.Run(0.4f);
 		Assert.False(audio.isPlaying);
+		Tire.velocity = new Vector2(20f, 0f);
+		Host.Run(0.4f);
+		Assert.True(audio.isPlaying);
 		Bike.setCrashed(par: true);
 		Host.Run(1f);
 		Assert.Equal(new[] { "falling" }, audio.oneShots.ConvertAll(clip => clip.name));
