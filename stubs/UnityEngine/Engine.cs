@@ -27,8 +27,6 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
 		internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
@@ -46,7 +44,6 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			held.Clear();
 			down.Clear();
 			up.Clear();
 			acceleration = Vector3.zero;

@@ -98,13 +98,11 @@ namespace UnityEngine
 
 		public static void Press(KeyCode key)
 		{
-			Input.held.Add(key);
 			Input.down.Add(key);
 		}
 
 		public static void Release(KeyCode key)
 		{
-			Input.held.Remove(key);
 			Input.up.Add(key);
 		}
 

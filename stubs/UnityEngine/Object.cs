@@ -23,8 +23,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() => base.GetHashCode();
 
-		public override string ToString() => name;
-
 		public static void Destroy(Object obj)
 		{
 			if (obj)
@@ -69,8 +67,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; }
-
-		public GameObject gameObject => this;
 
 		public bool activeSelf => active;
 
@@ -134,8 +130,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 	}
 
 	public class Behaviour : Component

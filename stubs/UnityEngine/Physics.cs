@@ -113,8 +113,6 @@ namespace UnityEngine
 	/// </summary>
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-
 		public Vector3 size = new Vector3(1f, 1f, 1f);
 	}
 
@@ -210,7 +208,7 @@ namespace UnityEngine
 			Vector3 d = direction.normalized;
 			foreach (BoxCollider box in Host.objects.Where(o => o.active && (layerMask & (1 << o.layer)) != 0).SelectMany(o => o.GetComponents<BoxCollider>()))
 			{
-				Vector3 min = box.transform.position + box.center - box.size / 2f;
+				Vector3 min = box.transform.position - box.size / 2f;
 				Vector3 max = min + box.size;
 				float near = 0f;
 				float far = hitInfo.collider == null ? maxDistance : hitInfo.distance;
@@ -248,8 +246,6 @@ namespace UnityEngine
 	public struct JointMotor2D
 	{
 		public float motorSpeed;
-
-		public float maxMotorTorque;
 	}
 
 	public class Joint2D : Behaviour
