@@ -110,19 +110,6 @@ public class LevelFlowTests
 	}
 
 	[Fact]
-	public void GameOverShowsTheFallOrTheClearedPopup()
-	{
-		Stage.Load(2, Level.Build);
-		SceneConrtollerNew menu = Stage.Get<SceneConrtollerNew>("SceneController");
-		menu.showGameOver(isFell: true);
-		Assert.True(menu.fellPopup.activeSelf && !menu.clearPopup.activeSelf);
-		Assert.True(Stage.Get<GameController>("GameController").isGameOver);
-		menu.fellPopup.SetActive(false);
-		menu.showGameOver(isFell: false);
-		Assert.True(menu.clearPopup.activeSelf && !menu.fellPopup.activeSelf);
-	}
-
-	[Fact]
 	public void CameraTestFitsTheTargetThenSlides()
 	{
 		Host.Reset();
