@@ -188,15 +188,17 @@ namespace UnityEngine
 		{
 			if (ignore)
 			{
-				ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+				ignoredLayers.Add(Pair(layer1, layer2));
 			}
 			else
 			{
-				ignoredLayers.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+				ignoredLayers.Remove(Pair(layer1, layer2));
 			}
 		}
 
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Contains(Pair(layer1, layer2));
+
+		private static (int, int) Pair(int layer1, int layer2) => (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
 
 		/// <summary>
 		/// The nearest box collider on the ray within maxDistance, on the mask's layers (by default all
