@@ -170,7 +170,7 @@ public class GameController : MonoBehaviour
 		isGameOver = true;
 	}
 
-	private void FixedUpdate()
+	private void Update()
 	{
 		if (isStart && !isGameOver)
 		{
