@@ -679,6 +679,7 @@ public class Motorcycle_Controller : MonoBehaviour
                 // On this path the factor is fixed at 1, so the forMobile choices below always
                 // give 1.
                 accelerationX = 1;
+                currentSpeed = body.velocity.x;
 
                 if (left)
                 {
@@ -719,8 +720,7 @@ public class Motorcycle_Controller : MonoBehaviour
                 if (!inAir)
                 {
 
-                    // currentSpeed is assigned only on the tilt path; here it holds its last
-                    // value.
+                    // Also applies while coasting faster than 5 along x.
                     if (accelerate || currentSpeed > 5)
                     { //속도가 내려가는 것(정지)을 방지하기 위해서 
                         if (groundAngle == 0 && angle > 30 && angle < 90)
