@@ -7,8 +7,8 @@ public class tk2dTileMapDemoFollowCam : MonoBehaviour {
 	public float zoomInOutTime = 3f;
 	public float minZoomFactor = 0.01f;
 	public float maxZoomFactor = 0.2f;
-	public float minZoomX = 500f;
-	public float maxZoomX = 9.8f;
+	public float minZoomX = 9.8f;
+	public float maxZoomX = 500f;
 	private bool zoominState = false;
 	private bool zoomoutState = false;
 	private bool moveLeftState =false;
@@ -41,6 +41,7 @@ public class tk2dTileMapDemoFollowCam : MonoBehaviour {
 					Debug.Log("############# positionX222:"+Camera.main.transform.position.x);
 					//开始向左移动
 					currentMoveTime = 0f;
+					zoomTime = 0f;
 					moveLeftState = true;			
 				}		
 	}
@@ -62,8 +63,8 @@ public class tk2dTileMapDemoFollowCam : MonoBehaviour {
 			currentMoveTime += Time.deltaTime / moveTime;
 			float MX = Mathf.Lerp(minZoomX, maxZoomX, currentMoveTime);
 			Debug.Log("############# positionX:"+MX);			
-			// Moves 5 units per physics step until x reaches maxZoomX.
-			cam.transform.position += new Vector3 (5,0,0);
+			// Pans from minZoomX to maxZoomX over moveTime.
+			cam.transform.position = new Vector3 (MX,cam.transform.position.y,cam.transform.position.z);
 			if( cam.transform.position.x >= maxZoomX )
 			{
 				moveLeftState = false;			

@@ -142,7 +142,7 @@ public class Tk2dTests
 		Host.Frame();
 		Assert.Equal(new Vector3(3f, 4f, -10f), camera.transform.position);
 		follow.zoomout();
-		Host.Run(3.4f);
+		Host.Run(5.8f);
 		Assert.Equal(0.01f, follow.cam.ZoomFactor);
 		Assert.True(camera.transform.position.x > 50f);
 		Host.Run(1f);
